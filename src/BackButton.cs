@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class BackButton : MenuButton 
+{
+	void Start () 
+	{
+	
+	}
+	
+	void Update () 
+    {
+	
+	}
+
+    /// <summary>
+    /// Navigation is handled entirely by the main menu manager.
+    /// </summary>
+    public override void OnTouch()
+    {
+        SingletonBehaviour<MainMenuManager>.Instance.Back();
+    }
+}

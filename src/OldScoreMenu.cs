@@ -1,0 +1,42 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class OldScoreMenu : MonoBehaviour {
+
+	public List<TextMesh> seasonsTextMeshes;
+	
+	public GameObject ToHideButton;
+	
+	public TextMesh totalScore;
+	// Use this for initialization
+	void Start () 
+	{
+		// Initialization must run before haveOldScores is read.
+		OldLeaderboards.Inicialize();
+		
+		if(!OldLeaderboards.haveOldScores)
+		{
+			ToHideButton.SetActive(false);
+			return;
+		}
+		
+		// The spacing between the first two meshes is reused for all of them, which needs at least
+		// two entries and as many season totals as meshes.
+		Vector3 delta = seasonsTextMeshes[1].transform.localPosition - seasonsTextMeshes[0].transform.localPosition;
+		Vector3 current = seasonsTextMeshes[0].transform.localPosition;
+		
+		int kk = 0;
+		
+		foreach(TextMesh T in seasonsTextMeshes)
+		{
+			T.text =  OldLeaderboards.TotalScoresForSeasons[kk].ToString();
+			T.transform.localPosition = current;
+			current += delta;
+			kk++;
+		}
+		
+		totalScore.text = OldLeaderboards.TotalScore.ToString();
+
+	}
+	
+}
