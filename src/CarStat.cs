@@ -9,7 +9,8 @@ public enum CarStatEnum
 	FrontGrip,
 	Brakes,		
 	Motor,
-	AxisWidth
+	AxisWidth,
+	EnginePower
 }
 /// <summary>
 /// Tunable car setting stored as a 0–1 fraction between min and max, saved per car.

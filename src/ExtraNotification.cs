@@ -1,0 +1,7 @@
+public class ExtraNotification : SingletonBehaviour<ExtraNotification>
+{
+    public void ShowSomething(ExtraNotificationWindow window)
+    {
+        window.gameObject.SetActive(true);
+    }
+}

@@ -1,0 +1,4 @@
+public interface IBuyable
+{
+    bool Buy();
+}

@@ -1,0 +1,5 @@
+public interface ISaveLoad
+{
+    void Save();
+    int Load();
+}

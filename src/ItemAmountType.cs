@@ -1,0 +1,6 @@
+// SCORES follows the player's cash, AMOUNT shows a fixed amount.
+public enum ItemAmountType
+{
+    SCORES,
+    AMOUNT
+}

@@ -1,0 +1,6 @@
+public class Resource_Float : Resource<float>
+{
+    public Resource_Float(string name, float value) : base(name, value)
+    {
+    }
+}
