@@ -17,6 +17,9 @@ namespace UnityEngine
         /// <summary>What SystemInfo.systemMemorySize answers, in MB; this machine's memory by default.</summary>
         public static int SystemMemorySize = MachineMemory();
 
+        /// <summary>How long a frame takes on the device, in seconds: 1/60 unless a slower device is played.</summary>
+        public static float FrameTime = 1f / 60;
+
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
@@ -30,7 +33,7 @@ namespace UnityEngine
         static int MachineMemory() => (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20);
 
         /// <summary>
-        /// Runs frames of 1/60 s: Start, Update, coroutines, end-of-frame coroutines, then the
+        /// Runs frames of FrameTime (1/60 s): Start, Update, coroutines, end-of-frame coroutines, then the
         /// deferred Destroys. In edit mode only [ExecuteInEditMode] classes get Start and Update.
         /// </summary>
         public static void RunFrames(int count, bool editMode = false)
@@ -40,7 +43,7 @@ namespace UnityEngine
             {
                 frameCount++;
                 inFrame = true;
-                Time.deltaTime = 1f / 60;
+                Time.deltaTime = FrameTime;
                 Time.time += Time.deltaTime;
                 keysDown.Clear();
                 keysDown.UnionWith(keysPressed);
@@ -95,6 +98,7 @@ namespace UnityEngine
             PlayerPrefs.Forget();
             QuitRequested = false;
             SystemMemorySize = MachineMemory();
+            FrameTime = 1f / 60;
             Exceptions.Clear();
         }
 
