@@ -95,6 +95,7 @@ public class FacebookController : SingletonBehaviour<FacebookController>
 			// Each successful login syncs the score and then the leaderboards.
 			ForceUpdateScoreWithLeaderboards();
 		}
+		ActionToFinish = null; // a failed login drops the action it was started for
 	}
 
 	public void ForceUpdateScoreWithLeaderboards()

@@ -34,6 +34,7 @@ public static class Game
         EngineHost.Reset();
         foreach (var (field, value) in statics)
             field.SetValue(null, Copy(value));
+        Resource_Bool.LoadAll(); Resource_Int.LoadAll(); Resource_String.LoadAll(); Resource_Float.LoadAll();
         Environment.SetEnvironmentVariable("STUB_WEB", Web);
     }
 
