@@ -14,10 +14,14 @@ public class MainMenuScene
     readonly GameObject prefabs;
 
     // Builds under an inactive root, then activates it: every Awake sees its inspector values.
+    // The other menus' elements are then hidden, so only the main menu's are on screen.
     public static MainMenuScene Load()
     {
         var scene = new MainMenuScene();
         scene.root.SetActive(true);
+        foreach (var menu in CameraManager.instance.cameras)
+            if (menu != scene.menus.MainMenu)
+                EventDispatcherMainMenu.Instance.OnHide(menu.id);
         return scene;
     }
 
@@ -73,7 +77,7 @@ public class MainMenuScene
     GameObject Obj(string name, Transform parent)
     {
         var g = new GameObject(name);
-        g.transform.parent = parent;
+        g.transform.SetParent(parent, false);
         objects[name] = g;
         return g;
     }
@@ -167,7 +171,7 @@ public class MainMenuScene
         rims.RimsDimeter = new List<float> { 0.9f, 1f, 1.1f };
         for (int g = 0; g < 2; g++)
         {
-            var group = new RimsGroup { id_prefs = g, id_menu = g, default_item = g == 0, price = 0 };
+            var group = new RimsGroup { id_prefs = g, id_menu = g, default_item = true, price = 0 };
             for (int r = 0; r < 3; r++)
             {
                 var rim = new Rim { id_prefs = r, id_menu = r, default_item = g == 0 && r == 0, price = 1000 * (g + 1) };

@@ -37,6 +37,7 @@ public class Score : MonoBehaviour
             if (_cash < 5000 && GameSettings.IS_PAID_USER)
             {
                 _cash += 200000;
+                PlayerPrefs.SetInt("cash", _cash);
             }
 
             PlayerPrefs.SetString("fixDPack", "fixed");
