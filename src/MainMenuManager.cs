@@ -69,8 +69,8 @@ public class MainMenuManager : SingletonBehaviour<MainMenuManager>
     {
         GameplayManager.Instance.TurnOffGameplay();
         GameplayManager.Instance.gameplayOn = false;
-        ResetBackList();
         ChangeMenu(MainMenu);
+        ResetBackList();
     }
 
     public void ChangeToTutorial()

@@ -95,6 +95,7 @@ public class TextPrint : MenuObjectListener
     {
         text = "";
         progress = 0;
+        finished = false;
         TextObject.text = text;
         SecondTextObject.text = text;
     }
