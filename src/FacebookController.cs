@@ -95,7 +95,8 @@ public class FacebookController : SingletonBehaviour<FacebookController>
 			// Each successful login syncs the score and then the leaderboards.
 			ForceUpdateScoreWithLeaderboards();
 		}
-		ActionToFinish = null; // a failed login drops the action it was started for
+		// A failed or cancelled login drops the action it was started for.
+		ActionToFinish = null;
 	}
 
 	public void ForceUpdateScoreWithLeaderboards()

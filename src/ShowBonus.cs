@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// While a bonus runs, the big packs give extra cash and this object shows it in the store.
+/// While a bonus runs, the big packs give extra cash.
 /// </summary>
 public class ShowBonus : MonoBehaviour
 {
