@@ -224,17 +224,7 @@ public class MainMenuScene
 
     void BuildStartMenu(Transform menu)
     {
-        var levelName = Element("LevelName", menu, "HARBOUR").AddComponent<TextSwap>();
-        var chooser = Element("NextLevel", menu, ">").AddComponent<NextPreviousChooser>();
-        chooser.type = NextPreviousChooserType.NEXT;
-        chooser.Next = () =>
-        {
-            var levels = LevelsManager.Instance.seasons.Where(s => !s.tutorial).SelectMany(s => s.levels).ToList();
-            var next = levels[(levels.IndexOf(LevelsManager.CurrentLevel) + 1) % levels.Count];
-            LevelsManager.Instance.currentLevel = next;
-            levelName.Swap(next.name.ToUpper());
-            menus.currentMenu.gameObject.GetComponentsInChildren<OnLockedLevel>(true).ToList().ForEach(l => l.ShowSelf());
-        };
+        Element("LevelName", menu, "HARBOUR").AddComponent<TextSwap>();
         var locked = Text("Locked", menu, "LOCKED").gameObject.AddComponent<OnLockedLevel>();
         locked.locked = true;
         var race = Text("Race", menu, "RACE").gameObject;

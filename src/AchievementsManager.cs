@@ -9,17 +9,8 @@ public class AchievementsManager
             this.achievement = achievement;
         }
 
-        /// <summary>
-        /// Unlocks the achievement once; later calls do nothing.
-        /// </summary>
         public void Achieve()
         {
-            string key = "achievement_" + achievement;
-            if (PlayerPrefsX.GetBool(key, false))
-            {
-                return;
-            }
-            PlayerPrefsX.SetBool(key, true);
             SingletonBehaviour<GooglePlayServicesController>.Instance.UnlockAchievement(achievement);
         }
     }

@@ -56,7 +56,6 @@ public class CameraManager : SingletonBehaviour<CameraManager>
                 return;
             }
         }
-        Debug.LogError("CameraManager: no camera with id " + id);
     }
 
     void ChangeCamera(CameraMenuParametrs menuCamera)

@@ -22,10 +22,6 @@ public class CarControl : MonoBehaviour
     public void UpdateAxis()
     {
         CarVisual visual = GetComponent<CarVisual>();
-        if (visual == null)
-        {
-            return;
-        }
         SetWheel(visual.MeshFL, -1);
         SetWheel(visual.MeshRL, -1);
         SetWheel(visual.MeshFR, 1);

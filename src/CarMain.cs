@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Holds the cars; the one the player chose (the selection a purchase saves) is shown, becomes
-/// the current car and gets its rims. The chosen car is set up when the game starts.
+/// the current car, gets its rims and its stats on the bars. The chosen car is set up when the
+/// game starts.
 /// </summary>
 public class CarMain : SingletonBehaviour<CarMain>
 {
@@ -42,9 +43,10 @@ public class CarMain : SingletonBehaviour<CarMain>
                 CurrentCar.carVisual = car.car.GetComponent<CarVisual>();
             }
         }
-        if (SingletonBehaviour<RimsContainer>.Instance != null)
+        SingletonBehaviour<RimsContainer>.Instance.Load();
+        if (Bar_CarStats.UpdateBar != null)
         {
-            SingletonBehaviour<RimsContainer>.Instance.Load();
+            Bar_CarStats.UpdateBar.Invoke();
         }
     }
 }

@@ -4,6 +4,12 @@ public class GameplayManager : SingletonBehaviour<GameplayManager>
 {
     public bool gameplayOn;
 
+    // The game starts here: one more session.
+    void Awake()
+    {
+        GameSettings.CountSession();
+    }
+
     public void TurnOffGameplay()
     {
         gameplayOn = false;
@@ -11,15 +17,10 @@ public class GameplayManager : SingletonBehaviour<GameplayManager>
 
     /// <summary>
     /// The interstitial at a gameplay's end: the network that the config's order names first is
-    /// asked, and it falls back to the other one itself. Paid users see none.
+    /// asked, and it falls back to the other one itself.
     /// </summary>
     public void EndGameplayInterestitialStuff()
     {
-        if (GameSettings.IS_PAID_USER)
-        {
-            return;
-        }
-
         if (ResourcesData.intersitialsOrder.value.ToCharArray()[0] == 's')
         {
             SingletonBehaviour<SupersonicController>.Instance.ShowAd();

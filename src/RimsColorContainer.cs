@@ -15,11 +15,6 @@ public class RimsColorContainer : SingletonBehaviour<RimsColorContainer>
         get { return colors[id_color]; }
     }
 
-    void Awake()
-    {
-        colors.Sort();
-    }
-
     public void Load()
     {
         int saved = colors[0].Load();

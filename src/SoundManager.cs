@@ -27,10 +27,6 @@ public class SoundManager : SingletonBehaviour<SoundManager>
 
     void PlayOrStop()
     {
-        if (music == null)
-        {
-            return;
-        }
         if (musicOn)
         {
             music.Play();

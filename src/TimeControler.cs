@@ -29,14 +29,12 @@ public class TimeControler : MonoBehaviour
 
     public static bool unlimited_time_shift
     {
-        get { return PlayerPrefsX.GetBool("unlimited_time_shift", false); }
         set { PlayerPrefsX.SetBool("unlimited_time_shift", value); }
     }
 
     public static int timeShift
     {
         get { return PlayerPrefs.GetInt("timeShift", 10); }
-        set { PlayerPrefs.SetInt("timeShift", value); }
     }
 
     /// <summary>

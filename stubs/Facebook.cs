@@ -75,7 +75,6 @@ public static class FB
 		else if (path.EndsWith("/scores"))
 		{
 			var data = scores.Where(s => path != "me/scores" || s.Key == LocalId)
-				.OrderByDescending(s => s.Value.Value)
 				.Select(s => new { score = s.Value.Value, user = new { id = s.Key, name = s.Value.Key } });
 			Answer(callback, JsonSerializer.Serialize(new { data = data.ToList() }), null);
 		}

@@ -40,12 +40,6 @@ public class ContinueAndEffectsTests
         Assert.True(s.Tap("QUALIFICATION"));
         Assert.Equal(new[] { "[SummaryScreen]", "  SummaryTitle: SUMMARY", "  DEFAULT: DEFAULT" }, s.Show());
         Assert.Equal(1, Ads);
-
-        GameSettings.IS_PAID_USER = true;
-        ResourcesData.probabilityInapRecomendation.value = 0;
-        s.menus.LoadSummaryScreen();
-        Assert.True(!On(s, "QUALIFICATION") && On(s, "DEFAULT"));
-        Assert.Equal(1, Ads);
         Assert.Empty(Exceptions);
     }
 
@@ -67,7 +61,7 @@ public class ContinueAndEffectsTests
         Assert.True(Shows(s, N.ANOTHER_GAME));
 
         Assert.False(Shows(s, N.ONLOW_TIMESHIFT));
-        TimeControler.timeShift = 4;
+        PlayerPrefs.SetInt("timeShift", 4);
         Assert.True(Shows(s, N.ONLOW_TIMESHIFT));
         SupersonicController.Instance.videoReady = false;
         Assert.False(Shows(s, N.ONLOW_TIMESHIFT));
@@ -75,7 +69,7 @@ public class ContinueAndEffectsTests
         Assert.True(Shows(s, N.ONLOW_TIMESHIFT));
 
         Assert.True(Shows(s, N.MOREGAMES));
-        GameSettings.SHOW_MOREGAMES_AFTER_GAMEPLAY = false;
+        PlayerPrefs.SetInt("SHOW_MOREGAMES_AFTER_GAMEPLAY", 0);
         Assert.False(Shows(s, N.MOREGAMES));
         Assert.True(Shows(s, N.DRIFT_ZONE2));
         Assert.Equal(new[] { 5, 20 }, Enumerable.Range(1, 51).Where(i => Shows(s, N.WEAPON)));

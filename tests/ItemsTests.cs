@@ -34,19 +34,16 @@ public class ItemsTests
     }
 
     [Fact]
-    public void PaidBonusAndSessionsAreCountedOnceAndKept() => OnOneDevice(() =>
+    public void PaidBonusIsGrantedOnceAndKept() => OnOneDevice(() =>
     {
         Game.Fresh();
         GameSettings.IS_PAID_USER = true;
         Assert.Equal("201000", Cash(Game.Start()));
-        Assert.Equal(1, GameSettings.NUMBER_OF_SESSIONS);
-        Assert.Equal(1, GameSettings.NUMBER_OF_SESSIONS);
         Game.Start();
         Assert.Equal(201000, Score.cash);
         Score.cash = 100;
         Game.Start();
         Assert.Equal(100, Score.cash);
-        Assert.Equal(3, GameSettings.NUMBER_OF_SESSIONS);
         NoErrors();
     });
 
@@ -69,19 +66,25 @@ public class ItemsTests
     }
 
     [Fact]
-    public void BuyingACarChargesSavesAndUnlocksItsAchievementOnce()
+    public void BuyingACarChargesSavesAndUnlocksItsAchievement()
     {
-        var scene = Game.Start();
+        // Signed out of Play Games: the unlock is dropped, and given again by a purchase after sign-in.
+        Game.Fresh();
+        PlayerPrefs.SetInt("GPGDontAuthenticate", 1);
+        var scene = MainMenuScene.Load();
+        Game.Frames(30);
         var cars = scene.Get<CarMain>("CarMain").cars;
         Score.cash = 20000;
         var output = Game.Output(() => Assert.True(cars[1].Buy()));
         Assert.Equal("15000", Cash(scene));
         Assert.Equal(1, PlayerPrefs.GetInt("pos_car_-1_1"));
         Assert.Equal(1, PlayerPrefs.GetInt("soc_-1car_-1"));
-        Assert.Contains("unlock achievement YOUR_GOOGLE_ACHIEVEMENT_NEW_CAR", output);
+        Assert.DoesNotContain("unlock achievement", output);
+        GooglePlayServicesController.Instance.Authenticate();
         output = Game.Output(() => { Assert.True(cars[2].Buy()); Assert.True(cars[1].Buy()); });
         Assert.Equal(0, Score.cash);
-        Assert.Equal("GPG: unlock achievement YOUR_GOOGLE_ACHIEVEMENT_TRUCK", output.Trim());
+        Assert.Contains("unlock achievement YOUR_GOOGLE_ACHIEVEMENT_TRUCK", output);
+        Assert.Contains("unlock achievement YOUR_GOOGLE_ACHIEVEMENT_NEW_CAR", output);
         NoErrors();
     }
 
@@ -222,6 +225,11 @@ public class ItemsTests
         CurrentCar.car.ResetStats();
         Assert.Equal(6.24f, CurrentCar.carControl.brakeForceFactor, 4);
         Assert.Equal(0.14f, bar.localScale.x, 4);
+        var coupe = scene.Get<CarMain>("CarMain").cars[1];
+        Score.cash = 5000;
+        Assert.True(coupe.Buy());
+        coupe.Setup();
+        Assert.Equal(0.2426f, bar.localScale.x, 4);
         NoErrors();
     }
 

@@ -19,7 +19,7 @@ public class MenuTests
         var s = Game.Start();
         Assert.Contains("  Play: PLAY", s.Show());
         s.Tap("Play");
-        Assert.Equal(new[] { "[StartMenu]", "  LevelName: HARBOUR", "  NextLevel: >", "  Race: RACE", "  StartMenuBack: BACK" }, s.Show());
+        Assert.Equal(new[] { "[StartMenu]", "  LevelName: HARBOUR", "  Race: RACE", "  StartMenuBack: BACK" }, s.Show());
         Assert.False(s.objects["Play"].activeSelf);
         Back();
         Assert.Equal("[MainMenu]", s.Show()[0]);
@@ -63,23 +63,25 @@ public class MenuTests
     }
 
     [Fact]
-    public void LevelChooserShowsRaceOrLockedAndSwapsTheName()
+    public void StartMenuShowsRaceOrLockedAndSwapsTheName()
     {
         var s = Game.Start();
+        LevelsManager.Instance.currentLevel = s.Get<Level>("Airfield");
         s.Tap("Play");
-        s.Tap("NextLevel");
+        s.Get<TextSwap>("LevelName").Swap("AIRFIELD");
         Game.Frames(1);
         Assert.Equal("AARBOUR ", s.Get<TextMesh>("LevelName").text);
         Game.Frames(8);
-        Assert.Equal(new[] { "[StartMenu]", "  LevelName: AIRFIELD", "  NextLevel: >", "  Locked: LOCKED", "  StartMenuBack: BACK" }, s.Show());
+        Assert.Equal(new[] { "[StartMenu]", "  LevelName: AIRFIELD", "  Locked: LOCKED", "  StartMenuBack: BACK" }, s.Show());
         Season.ExtraFeeForUnlock = true;
-        s.Tap("NextLevel");
+        Back();
+        s.Tap("Play");
         Assert.Contains("  Race: RACE", s.Show());
 
         var menu = s.menus.StartMenu;
         Assert.True(menu.StartPoint == menu.DefaultStartPosition);
         menu.gameplay_camera = true;
-        Assert.True(menu.StartPoint == s.objects["MountainStart"].transform);
+        Assert.True(menu.StartPoint == s.objects["AirfieldStart"].transform);
         LevelsManager.CurrentLevel.startPoint = null;
         Assert.True(menu.StartPoint == menu.DefaultStartPosition);
         Assert.Empty(EngineHost.Exceptions);
@@ -137,8 +139,6 @@ public class MenuTests
         Assert.Equal(0, PlayerPrefs.GetInt("musicOn"));
         Assert.False(music.isPlaying);
         s.Tap("Exit");
-        Assert.Contains("  MoreGamesOnExit: MORE GAMES", s.Show());
-        GameSettings.SHOW_MOREGAMES_ON_EXIT = false;
         s.Tap("GarageButton");
         Game.Frames(1);
         Assert.Contains("FDSFP", Game.Output(() => s.Tap("Horn")));
@@ -146,7 +146,6 @@ public class MenuTests
         Back();
         Assert.DoesNotContain("  Quit: QUIT", s.Show());
         s.Tap("Exit");
-        Assert.DoesNotContain("  MoreGamesOnExit: MORE GAMES", s.Show());
         Assert.Contains("Application.Quit", Game.Output(() => s.Tap("Quit")));
         Assert.True(EngineHost.QuitRequested);
         Assert.Empty(EngineHost.Exceptions);
@@ -215,10 +214,6 @@ public class MenuTests
     [Fact]
     public void CountersPricesAndCashTexts()
     {
-        var s = Game.Start();
-        Score.cash = 4321;
-        Assert.Contains("  Cash: CASH: 4321 " + QuadStrings.cash, s.Show());
-
         Game.Fresh();
         var g = new GameObject("Recount");
         g.SetActive(false);

@@ -58,6 +58,7 @@ public class RemoteTests
             start(false);
             Assert.Equal(("sa", 1, 0.25f, false), (intersitialsOrder.value, moreGamesButtonMinSession.value,
                 probabilityInapRecomendation.value, ResourcesManager.ready));
+            Assert.Equal(3, GameSettings.NUMBER_OF_SESSIONS);
             Assert.Empty(EngineHost.Exceptions);
         });
     }
@@ -108,9 +109,9 @@ public class RemoteTests
             int data = Asked(Data);
             Add(0);
             Game.Frames(10);
-            Assert.Equal((false, 1, 1, data), (results[0], results.Count, GameSettings.NUMBER_OF_SESSIONS, Asked(Data)));
+            Assert.Equal((false, 1, data), (results[0], results.Count, Asked(Data)));
 
-            var more = Add(1);
+            var more = Add(2);
             more.FetchMoreGamesData();
             Game.FramesUntil(() => more.dataDownloaded);
             more.FetchMoreGamesData();
@@ -173,7 +174,7 @@ public class RemoteTests
         Assert.Contains("  MoreGamesOnExit: MORE GAMES", scene.Show());
         Assert.Equal(Link, Game.Output(() => scene.Tap("MoreGamesOnExit")).Trim());
 
-        GameSettings.SHOW_MOREGAMES_ON_EXIT = false;
+        PlayerPrefs.SetInt("SHOW_MOREGAMES_ON_EXIT", 0);
         scene.objects["ExitDialog"].SetActive(false);
         scene.Tap("Exit");
         Assert.DoesNotContain("  MoreGamesOnExit: MORE GAMES", scene.Show());

@@ -2,11 +2,10 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using P = ShopController.ShopProductsEnum;
 
 public class ShopTests
 {
-    const string Id = "com.ai.driftzone.";
-
     static MainMenuScene Store(out string output)
     {
         MainMenuScene scene = null;
@@ -21,14 +20,15 @@ public class ShopTests
         Assert.Equal(10, Regex.Matches(output, "IAP: request product data").Count);
         Assert.Contains("attempt: 10", output);
         Assert.Contains("  smallSupply: pending...", scene.Show());
-        Assert.False(ShopController.Instance.productsDataDonwloaded);
+        var shop = ShopController.Instance;
+        Assert.False(shop.productsDataDonwloaded);
 
         Game.Fresh();
-        IAP.SetTestProducts(new List<IAPProduct> { new IAPProduct { productId = Id + "small_supply", price = "$0.99" },
-            new IAPProduct { productId = Id + "diamond_pack", price = "$59.99" }, new IAPProduct { productId = "unknown", price = "$1" } });
+        IAP.SetTestProducts(new List<IAPProduct> { new IAPProduct { productId = shop.GetProductId(P.smallSupply), price = "$0.99" },
+            new IAPProduct { productId = shop.GetProductId(P.diamondPack), price = "$59.99" }, new IAPProduct { productId = "unknown", price = "$1" } });
         IAP.SetTestPurchasedItems(new List<GooglePurchase> {
-            new GooglePurchase { productId = Id + "golden_vault_2", purchaseState = GooglePurchase.GooglePurchaseState.Purchased },
-            new GooglePurchase { productId = Id + "diamond_pack", purchaseState = GooglePurchase.GooglePurchaseState.Refunded } });
+            new GooglePurchase { productId = shop.GetProductId(P.goldenVault), purchaseState = GooglePurchase.GooglePurchaseState.Purchased },
+            new GooglePurchase { productId = shop.GetProductId(P.diamondPack), purchaseState = GooglePurchase.GooglePurchaseState.Refunded } });
         output = Game.Output(() => { scene = MainMenuScene.Load(); Game.Frames(30); scene.Tap("StoreButton"); Game.Frames(30); });
         Assert.Single(Regex.Matches(output, "IAP: request product data"));
         Assert.Contains("no product found with product ID: unknown", output);
@@ -54,11 +54,11 @@ public class ShopTests
         IAP.SetTestPurchaseAnswer(true);
         scene.Tap("goldStack");
         Assert.Equal((6000, 4f, true, false, false), (PlayerPrefs.GetInt("cash"), PlayerPrefs.GetFloat("pernamentMultiplayer"),
-            PlayerPrefsX.GetBool("IS_PAID_USER", false), GameSettings.IS_HIGH_MONETIZATION_USER, TimeControler.unlimited_time_shift));
+            PlayerPrefsX.GetBool("IS_PAID_USER", false), GameSettings.IS_HIGH_MONETIZATION_USER, PlayerPrefsX.GetBool("unlimited_time_shift", false)));
         scene.Tap("smallSupply"); // a smaller multiplier does not replace a bigger one
         Assert.Equal((8500, 4f), (Score.cash, TimeControler.pernamentMultiplayer));
         scene.Tap("trunkFullOfGold");
-        Assert.Equal((18500, true, false, false), (Score.cash, TimeControler.unlimited_time_shift, GameSettings.IS_HIGH_MONETIZATION_USER, RimsContainer.AllRims));
+        Assert.Equal((18500, true, false, false), (Score.cash, PlayerPrefsX.GetBool("unlimited_time_shift", false), GameSettings.IS_HIGH_MONETIZATION_USER, RimsContainer.AllRims));
         ShowBonus.IS_BONUS = true;
         scene.Tap("bigDelivery");
         Assert.Equal((58500, true, false), (Score.cash, PlayerPrefsX.GetBool("IS_HIGH_MONETIZATION_USER", false), RimsContainer.AllRims));
