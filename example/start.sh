@@ -7,4 +7,4 @@ python3 -m http.server "$PORT" --bind 127.0.0.1 --directory stubs/web >/dev/null
 SERVER=$!
 trap 'kill $SERVER' EXIT
 sleep 0.5
-STUB_WEB=http://127.0.0.1:$PORT PLAYER_PREFS=${PLAYER_PREFS:-/tmp/game-prefs.json} dotnet run --project example
+STUB_WEB=http://127.0.0.1:$PORT PLAYER_PREFS=${PLAYER_PREFS:-$PWD/player-prefs.json} dotnet run --project example
