@@ -16,7 +16,7 @@ public class IAPProduct
 
 public class GooglePurchase
 {
-	public enum GooglePurchaseState { Purchased, Canceled, Refunded }
+	public enum GooglePurchaseState { Purchased, Refunded }
 
 	public string productId;
 	public GooglePurchaseState purchaseState;

@@ -13,7 +13,7 @@ public delegate void InitDelegate();
 public delegate void HideUnityDelegate(bool isGameShown);
 public delegate void FacebookDelegate(FBResult result);
 
-public enum HttpMethod { GET, POST, DELETE }
+public enum HttpMethod { GET, POST }
 
 public class FBResult
 {

@@ -7,12 +7,11 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum GPGLeaderboardTimeScope { Today, ThisWeek, AllTime }
+public enum GPGLeaderboardTimeScope { AllTime }
 
 public class GPGScore
 {
 	public string leaderboardId;
-	public string playerId;
 	public long value;
 }
 
@@ -22,7 +21,6 @@ public static class PlayGameServices
 	static bool signedIn;
 	static bool declines;
 	static readonly Dictionary<string, long> scores = new Dictionary<string, long>();
-	static readonly HashSet<string> achievements = new HashSet<string>();
 
 	public static void SetTestDeclinesSignIn(bool decline) { declines = decline; }
 
@@ -44,7 +42,7 @@ public static class PlayGameServices
 		if (!signedIn) { GPGManager.SubmitScoreFailed(leaderboardId, "Not signed in"); return; }
 		long kept;
 		if (!scores.TryGetValue(leaderboardId, out kept) || score > kept) scores[leaderboardId] = score;
-		GPGManager.SubmitScoreSucceeded(leaderboardId, new GPGScore { leaderboardId = leaderboardId, playerId = LocalPlayerId, value = score });
+		GPGManager.SubmitScoreSucceeded(leaderboardId, new GPGScore { leaderboardId = leaderboardId, value = score });
 	}
 
 	public static void loadScoresForLeaderboard(string leaderboardId, GPGLeaderboardTimeScope timeScope, bool friendsOnly, bool centered)
@@ -53,7 +51,7 @@ public static class PlayGameServices
 		var list = new List<GPGScore>();
 		long kept;
 		if (scores.TryGetValue(leaderboardId, out kept))
-			list.Add(new GPGScore { leaderboardId = leaderboardId, playerId = LocalPlayerId, value = kept });
+			list.Add(new GPGScore { leaderboardId = leaderboardId, value = kept });
 		GPGManager.LoadScoresSucceeded(list);
 	}
 
@@ -63,7 +61,6 @@ public static class PlayGameServices
 
 	public static void unlockAchievement(string achievementId, bool showsCompletionNotification)
 	{
-		achievements.Add(achievementId);
 		Debug.Log("GPG: unlock achievement " + achievementId);
 	}
 }

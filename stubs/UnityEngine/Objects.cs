@@ -229,7 +229,6 @@ namespace UnityEngine
         public Renderer renderer => gameObject.renderer;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 

@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         Material shared;
 
-        public bool enabled { get; set; } = true;
         public Material material { get => shared ??= new Material(); set => shared = value; }
         public Material sharedMaterial { get => shared; set => shared = value; }
     }
@@ -61,9 +60,9 @@ namespace UnityEngine
         public Mesh sharedMesh { get => meshData; set => meshData = value; }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { }
 
-    public enum TextAlignment { Left, Center, Right }
+    public enum TextAlignment { }
 
     public class Font : Object { }
 

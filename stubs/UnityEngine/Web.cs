@@ -68,7 +68,7 @@ namespace UnityEngine
         public void AddBinaryData(string fieldName, byte[] contents, string fileName) => files[fieldName] = (contents, fileName);
     }
 
-    public enum TextureFormat { RGB24 = 3, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3 }
 
     public class Texture : Object
     {
