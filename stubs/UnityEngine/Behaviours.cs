@@ -6,12 +6,8 @@ namespace UnityEngine
 {
     public class Behaviour : Component
     {
-        bool isEnabled = true;
-
-        public bool enabled
-        {
-            get => isEnabled;
-        }
+        // Nothing in the game disables a script.
+        public bool enabled => true;
     }
 
     public class MonoBehaviour : Behaviour
