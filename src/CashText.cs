@@ -23,6 +23,11 @@ public class CashText : MonoBehaviour {
 		UpdateSelf();
 	}
 	
+	void OnDestroy() {
+		// The event is static and outlives this text, so a destroyed text leaves it.
+		EventDispatcherMainMenu.Update -= new EventDispatcherMainMenu.EventHandler(UpdateText);
+	}
+	
 	public void UpdateSelf() {
 		UpdateText(id);
 	}

@@ -63,6 +63,13 @@ public class MenuObjectListener : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        // The events are static and outlive this element, so a destroyed element leaves them.
+        EventDispatcherMainMenu.Show -= Show;
+        EventDispatcherMainMenu.Hide -= Hide;
+    }
+
     public void ShowSelf() { Show(id); }
     public void HideSelf() { Hide(id); }
     /// <summary>

@@ -52,7 +52,7 @@ public class MoreGamesFunkyButton : MonoBehaviour
 				
 				SetupNewGame(MoreGamesController.instance.gameIcon, MoreGamesController.instance.link);
 				
-				ForcedChangeState(State.NEWGAME);
+				ForcedChangeState(State.MOREGAMES);
 			}
 	}
 	
@@ -123,6 +123,12 @@ public class MoreGamesFunkyButton : MonoBehaviour
 			Application.OpenURL(MoreGamesController.instance.link);
 			
 		};
+	}
+	
+	void OnDestroy()
+	{
+		// The download event is static, so a destroyed button leaves it.
+		MoreGamesController.MoreGamesDownloaded-=OnDownloadedAction;
 	}
 	
 	void OnEnable()

@@ -30,6 +30,10 @@ public class ItemsTests
         Assert.Equal("1000", Cash(scene));
         Score.cash += 500;
         Assert.Equal("1500", Cash(scene));
+        var text = scene.Get<TextMesh>("Cash");
+        UnityEngine.Object.Destroy(text.gameObject);
+        Score.cash = 7;
+        Assert.Contains(" 1500 ", text.text);
         NoErrors();
     }
 

@@ -131,7 +131,8 @@ namespace UnityEngine
         }
 
         // Awake on first activation, then OnEnable/OnDisable as the script's enabled state in an
-        // active object changes; a deactivated or dying script's coroutines stop.
+        // active object changes; a deactivated or dying script's coroutines stop, and a dying script
+        // that woke gets OnDestroy.
         internal static void Sync(MonoBehaviour b, bool dying)
         {
             bool active = !dying && !b.destroyed && b.gameObject.activeInHierarchy;
@@ -145,9 +146,12 @@ namespace UnityEngine
                 foreach (var c in routines)
                     if (c.owner == (object)b) c.done = true;
             bool enable = active && b.enabled;
-            if (enable == b.enableSent) return;
-            b.enableSent = enable;
-            Send(b, enable ? "OnEnable" : "OnDisable");
+            if (enable != b.enableSent)
+            {
+                b.enableSent = enable;
+                Send(b, enable ? "OnEnable" : "OnDisable");
+            }
+            if (dying && b.awoken) Send(b, "OnDestroy");
         }
 
         internal static void SyncTree(GameObject g)
