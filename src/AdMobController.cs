@@ -114,7 +114,7 @@ public class AdMobController : SingletonBehaviour<AdMobController>
 			{
 				showAfterLoad = false;
 
-				AdMob.requestInterstital(PluginsConfiguration.adMobAndroidOBNETECInterstitialId, PluginsConfiguration.adMobIOSAINDInterstitialId);
+				PreloadInterstitial();
 			}
 		}
 	}

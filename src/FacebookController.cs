@@ -108,7 +108,14 @@ public class FacebookController : SingletonBehaviour<FacebookController>
 
 	private void ReciveScoreCallback(FBResult result)
 	{
-		// Assumes a successful response. An error or missing data makes these casts throw.
+		// An error answer has no scores to sync.
+		if (!String.IsNullOrEmpty(result.Error))
+		{
+			shouldLoadLeaderBoardsUponScoreSubmission = false;
+			return;
+		}
+
+		// Missing data in a successful response makes these casts throw.
 		var dict = Json.Deserialize(result.Text) as Dictionary<string, object>;
 		var array = (List<object>)dict["data"];
 
@@ -290,6 +297,13 @@ public class FacebookController : SingletonBehaviour<FacebookController>
 		{
 			if (showDebug)
 				Debug.Log("Facebook: callback error => " + result.Error);
+
+			// The sync that failed to submit still loads the leaderboards.
+			if (shouldLoadLeaderBoardsUponScoreSubmission)
+			{
+				shouldLoadLeaderBoardsUponScoreSubmission = false;
+				GetLeaderBoards();
+			}
 		}
 		
 		else
@@ -338,6 +352,7 @@ public class FacebookController : SingletonBehaviour<FacebookController>
 		scoreTexture.Apply ();
 
 		byte[] scoreImage = scoreTexture.EncodeToPNG ();
+		Destroy (scoreTexture);
 		WWWForm form = new WWWForm ();
 
 		form.AddBinaryData ("image", scoreImage, "DriftZoneScore.png");

@@ -118,8 +118,8 @@ public class MoreGamesController : MonoBehaviour
             return;
         }
 
-        // Works on a JSON object. Missing "game" keys or malformed input throw instead of
-        // returning false.
+        // Works on a JSON object. Missing "game" keys or malformed input throw, and DownloadData
+        // answers false for them.
         Dictionary<string, object> dict = Json.Deserialize(json) as Dictionary<string, object>;
         if(dict.ContainsKey("promotion"))
         {
@@ -244,7 +244,14 @@ public class MoreGamesController : MonoBehaviour
         yield return www;
         if(string.IsNullOrEmpty(www.error))
         {
-            ParseData(www.text);
+            try
+            {
+                ParseData(www.text);
+            }
+            catch(System.Exception)
+            {
+                MoreGamesDownloaded(false);
+            }
         }
         else
         {

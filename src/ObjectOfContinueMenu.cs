@@ -92,10 +92,12 @@ public class ObjectOfContinueMenu : MonoBehaviour
 				
 				function = delegate()
 				{
-					// Returns true on every call while the flag is unset and more than two
-					// gameplays are done; the flag is set only when this first check fails.
+					// Shown once when more than two gameplays are done; the flag is stored with it.
 					if(GameSettings.NUMBER_OF_TOTAL_GAMEPLAYS > 2 && PlayerPrefs.GetInt("df2advert", 0)==0)
+					{
+						PlayerPrefs.SetInt("df2advert", 1);
 						return true;
+					}
 					
 					
 					PlayerPrefs.SetInt("df2advert", 1);

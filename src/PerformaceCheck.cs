@@ -117,7 +117,7 @@ public class PerformaceCheck : SingletonBehaviour<PerformaceCheck>
 			inverse_attempts = Mathf.Clamp(inverse_attempts, 0.01f,1f);
 			
 		}
-		else if((!gfx_high) && smooth_performace_rate < 0.04 && SystemInfo.systemMemorySize>512 )
+		else if((!gfx_high) && smooth_performace_rate < 0.04 && SystemInfo.systemMemorySize>=512 )
 		{
 			
 			gfx_high = true;

@@ -38,12 +38,12 @@ public class RandomVertexColor : MonoBehaviour {
 			if(refresh || colors == null || colors.Length!=mf.sharedMesh.vertices.Length)
 			{
 				refresh = false;
-				colors = new Color[mf.mesh.colors.Length];
+				colors = new Color[mf.mesh.vertices.Length];
 				
 				
 				float perlin = 0;
 				
-				int n = mf.mesh.colors.Length;
+				int n = mf.mesh.vertices.Length;
 				
 				for(int i = 0; i< n  ; i++)
 				{

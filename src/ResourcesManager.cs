@@ -30,8 +30,8 @@ public class ResourcesManager : ResourcesData
         {
             if (!_fi_inicialized)
             {
-                _first_inicialization = PlayerPrefsX.GetBool(prefix + "ready_first_inicialization", true);
-                PlayerPrefsX.SetBool(prefix + "ready_first_inicialization", false);
+                _first_inicialization = PlayerPrefsX.GetBool(prefix + "first_inicialization", true);
+                PlayerPrefsX.SetBool(prefix + "first_inicialization", false);
                 _fi_inicialized = true;
             }
 
@@ -103,7 +103,7 @@ public class ResourcesManager : ResourcesData
             var rawResult = MiniJSON.Json.Deserialize(www.text);
             Dictionary<string, object> result = rawResult as Dictionary<string, object>;
 
-            if (result.ContainsKey("defaults"))
+            if (result != null && result.ContainsKey("defaults"))
             {
                 Dictionary<string, string> defaults = DeserializeDefaults((List<object>)result["defaults"]);
                 Resource_Bool.ReadAll(defaults);

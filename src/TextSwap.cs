@@ -50,8 +50,7 @@ public class TextSwap : MenuObjectListener
 		textMesh.text = new string(current);
 		++progress;
 		
-		// Finishing relies on the padded target length; an empty target would index out of range
-		// in Iter.
+		// Finishing relies on the padded target length.
 		if (progress == target.Length)
 		{
 			finished = true;
@@ -84,7 +83,11 @@ public class TextSwap : MenuObjectListener
 				current = textMesh.text.ToCharArray();
 			}
 			
-			Iter();
+			// An empty target over an empty text has nothing to swap.
+			if (target.Length == 0)
+				finished = true;
+			else
+				Iter();
 		}		
 	}
 }

@@ -71,7 +71,9 @@ public class ContinueAndEffectsTests
         Assert.True(Shows(s, N.MOREGAMES));
         PlayerPrefs.SetInt("SHOW_MOREGAMES_AFTER_GAMEPLAY", 0);
         Assert.False(Shows(s, N.MOREGAMES));
+        PlayerPrefs.SetInt("NUMBER_OF_TOTAL_GAMEPLAYS", 3);
         Assert.True(Shows(s, N.DRIFT_ZONE2));
+        Assert.True(Enumerable.Range(0, 40).Count(i => Shows(s, N.DRIFT_ZONE2)) < 40);
         Assert.Equal(new[] { 5, 20 }, Enumerable.Range(1, 51).Where(i => Shows(s, N.WEAPON)));
         Assert.Empty(Exceptions);
     }
@@ -218,6 +220,10 @@ public class ContinueAndEffectsTests
         RunFrames(1, editMode: true);
         Assert.All(mesh.colors, c => Assert.True(c.r == c.g && c.g == c.b && c.r >= 0 && c.r < 1));
         Assert.Equal(2, mesh.colors.Distinct().Count());
+        mesh.colors = null;
+        rock.GetComponent<RandomVertexColor>().refresh = true;
+        RunFrames(1, editMode: true);
+        Assert.Equal(2, mesh.colors.Length);
 
         var log = Game.Output(() => { new GameObject("Bell").AddComponent<NormalnyRozklad>(); Game.Frames(1); });
         var buckets = log.Split('\n', System.StringSplitOptions.RemoveEmptyEntries).Select(float.Parse).ToArray();

@@ -73,6 +73,9 @@ public class MenuTests
         Assert.Equal("AARBOUR ", s.Get<TextMesh>("LevelName").text);
         Game.Frames(8);
         Assert.Equal(new[] { "[StartMenu]", "  LevelName: AIRFIELD", "  Locked: LOCKED", "  StartMenuBack: BACK" }, s.Show());
+        s.Get<TextMesh>("LevelName").text = "";
+        s.Get<TextSwap>("LevelName").Swap("");
+        Game.Frames(1);
         Season.ExtraFeeForUnlock = true;
         Back();
         s.Tap("Play");

@@ -41,6 +41,7 @@ public class RemoteTests
         {
             int updates = 0;
             start(false);
+            Assert.True(ResourcesManager.first_inicialization);
             Assert.Equal(("as", 2, 0.5f, false, false), (intersitialsOrder.value, moreGamesButtonMinSession.value,
                 moreGamesButtonProbability.value, ResourcesManager.ready, MoreGamesController.instance.dataDownloaded));
             Assert.Empty(EngineHost.Exceptions);
@@ -50,6 +51,7 @@ public class RemoteTests
             MainMenuScene.Load();
             Game.FramesUntil(() => ResourcesManager.ready);
             Game.Frames(30);
+            Assert.True(ResourcesManager.ready_first_inicialization);
             Assert.Equal((1, "sa", 1, 0.75f, 0.3f, "sa", "true"), (updates, intersitialsOrder.value, moreGamesButtonMinSession.value,
                 moreGamesButtonProbability.value, ourInsterestitialProbability.value,
                 PlayerPrefs.GetString("resource_intersitialsOrder"), PlayerPrefs.GetString("resource_videoAccessChecking")));
@@ -59,6 +61,7 @@ public class RemoteTests
             Assert.Equal(("sa", 1, 0.25f, false), (intersitialsOrder.value, moreGamesButtonMinSession.value,
                 probabilityInapRecomendation.value, ResourcesManager.ready));
             Assert.Equal(3, GameSettings.NUMBER_OF_SESSIONS);
+            Assert.Equal((false, true), (ResourcesManager.first_inicialization, ResourcesManager.ready_first_inicialization));
             Assert.Empty(EngineHost.Exceptions);
         });
     }

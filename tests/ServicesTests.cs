@@ -145,6 +145,7 @@ public class ServicesTests
         FacebookController.OnLogIn += logins.Add;
         FacebookController.OnLeaderBoardsDownloaded += () => downloads++;
 
+        fb.ForceUpdateScoreWithLeaderboards();
         fb.LogIn();
         Assert.Equal(new[] { true }, logins);
         Assert.Equal(1, downloads);
