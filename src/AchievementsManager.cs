@@ -11,7 +11,7 @@ public class AchievementsManager
 
         public void Achieve()
         {
-            SingletonBehaviour<GooglePlayServicesController>.Instance.UnlockAchievement(achievement);
+            GooglePlayServicesController.Instance.UnlockAchievement(achievement);
         }
     }
 

@@ -107,7 +107,7 @@ public class AdMobController : SingletonBehaviour<AdMobController>
 			// With no ready AdMob ad, an order starting with 'a' falls back to Supersonic.
 			if (order[0] == 'a')
 			{
-				SingletonBehaviour<SupersonicController>.Instance.ShowAd();
+				SupersonicController.Instance.ShowAd();
 			}
 
 			else

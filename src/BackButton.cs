@@ -17,6 +17,6 @@ public class BackButton : MenuButton
     /// </summary>
     public override void OnTouch()
     {
-        SingletonBehaviour<MainMenuManager>.Instance.Back();
+        MainMenuManager.Instance.Back();
     }
 }

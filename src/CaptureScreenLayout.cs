@@ -25,12 +25,12 @@ public class CaptureScreenLayout : MonoBehaviour
     void Post()
     {
         gameObject.SetActive(false);
-        SingletonBehaviour<FacebookController>.Instance.FinishScreenPost(message.text);
+        FacebookController.Instance.FinishScreenPost(message.text);
     }
 
     void Cancel()
     {
         gameObject.SetActive(false);
-        SingletonBehaviour<FacebookController>.Instance.CancelScreenPost();
+        FacebookController.Instance.CancelScreenPost();
     }
 }

@@ -43,7 +43,7 @@ public class CarMain : SingletonBehaviour<CarMain>
                 CurrentCar.carVisual = car.car.GetComponent<CarVisual>();
             }
         }
-        SingletonBehaviour<RimsContainer>.Instance.Load();
+        RimsContainer.Instance.Load();
         if (Bar_CarStats.UpdateBar != null)
         {
             Bar_CarStats.UpdateBar.Invoke();

@@ -23,11 +23,11 @@ public class GameplayManager : SingletonBehaviour<GameplayManager>
     {
         if (ResourcesData.intersitialsOrder.value.ToCharArray()[0] == 's')
         {
-            SingletonBehaviour<SupersonicController>.Instance.ShowAd();
+            SupersonicController.Instance.ShowAd();
         }
         else
         {
-            SingletonBehaviour<AdMobController>.Instance.ShowAd();
+            AdMobController.Instance.ShowAd();
         }
     }
 }

@@ -15,7 +15,7 @@ public class OldLeaderboards
         TotalScoresForSeasons = new List<int>();
         TotalScore = 0;
 
-        foreach (Season season in SingletonBehaviour<LevelsManager>.Instance.seasons)
+        foreach (Season season in LevelsManager.Instance.seasons)
         {
             if (season.tutorial || season.leaderboard == PluginsConfiguration.Leaderboards.none)
             {

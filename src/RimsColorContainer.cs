@@ -31,7 +31,7 @@ public class RimsColorContainer : SingletonBehaviour<RimsColorContainer>
 
     public void AttachToCurrentCar()
     {
-        foreach (RimsGroup group in SingletonBehaviour<RimsContainer>.Instance.groupe_of_rims)
+        foreach (RimsGroup group in RimsContainer.Instance.groupe_of_rims)
         {
             foreach (Rim rim in group.objects_in_group)
             {

@@ -198,8 +198,8 @@ public class RimsContainer : SingletonBehaviour<RimsContainer>, IItemsContainer
 
     public void AttachToCurrentCar()
     {
-        SingletonBehaviour<RimsColorContainer>.Instance.Load();
-        SingletonBehaviour<RimsColorContainer>.Instance.AttachToCurrentCar();
+        RimsColorContainer.Instance.Load();
+        RimsColorContainer.Instance.AttachToCurrentCar();
 
         //Фиксим цвет и диски на админских тачках
         if (!CurrentCar.car.possesion)

@@ -62,7 +62,7 @@ public class Score : MonoBehaviour
             {
                 int tempScore = 0;
 
-                foreach (var season in SingletonBehaviour<LevelsManager>.Instance.seasons)
+                foreach (var season in LevelsManager.Instance.seasons)
                 {
                     // Tutorial seasons and seasons without a leaderboard add nothing to the total.
                     if (season.tutorial)
@@ -77,7 +77,7 @@ public class Score : MonoBehaviour
 
                     foreach (var level in season.levels)
                     {
-                        tempScore += SingletonBehaviour<LeaderBoards>.Instance.TopScoreForLevel(level);
+                        tempScore += LeaderBoards.Instance.TopScoreForLevel(level);
                     }
                 }
                 

@@ -10,7 +10,7 @@ public class ShopButton : MenuButton
 
     void Awake()
     {
-        if (SingletonBehaviour<ShopController>.Instance.productsDataDonwloaded)
+        if (ShopController.Instance.productsDataDonwloaded)
         {
             OnProductsDownloaded();
         }
@@ -22,13 +22,13 @@ public class ShopButton : MenuButton
 
     void UpdatePrice()
     {
-        price_textMesh.text = SingletonBehaviour<ShopController>.Instance.GetPrice(product);
+        price_textMesh.text = ShopController.Instance.GetPrice(product);
     }
 
     void OnEnable()
     {
-        SingletonBehaviour<ShopController>.Instance.OnProductsDataDownloaded += OnProductsDownloaded;
-        if (SingletonBehaviour<ShopController>.Instance.productsDataDonwloaded)
+        ShopController.Instance.OnProductsDataDownloaded += OnProductsDownloaded;
+        if (ShopController.Instance.productsDataDonwloaded)
         {
             OnProductsDownloaded();
         }
@@ -36,9 +36,9 @@ public class ShopButton : MenuButton
 
     void OnDisable()
     {
-        if(SingletonBehaviour<ShopController>.Instance != null)
+        if(ShopController.Instance != null)
         {
-            SingletonBehaviour<ShopController>.Instance.OnProductsDataDownloaded -= OnProductsDownloaded;
+            ShopController.Instance.OnProductsDataDownloaded -= OnProductsDownloaded;
         }
       
     }
@@ -53,13 +53,13 @@ public class ShopButton : MenuButton
     {
         if (ready)
         {
-            if (SingletonBehaviour<ShopController>.Instance.IsConsumable(product))
+            if (ShopController.Instance.IsConsumable(product))
             {
-                IAP.purchaseConsumableProduct(SingletonBehaviour<ShopController>.Instance.GetProductId(product), OnPurchase);
+                IAP.purchaseConsumableProduct(ShopController.Instance.GetProductId(product), OnPurchase);
             }
             else
             {
-                IAP.purchaseNonconsumableProduct(SingletonBehaviour<ShopController>.Instance.GetProductId(product), OnPurchase);
+                IAP.purchaseNonconsumableProduct(ShopController.Instance.GetProductId(product), OnPurchase);
             }
         }
     }
@@ -70,11 +70,11 @@ public class ShopButton : MenuButton
     {
         if (purchased)
         {
-            SingletonBehaviour<ShopController>.Instance.ConsumeProduct(product);
+            ShopController.Instance.ConsumeProduct(product);
         }
         else
         {
-            if(SingletonBehaviour<ShopController>.Instance.showDebug)
+            if(ShopController.Instance.showDebug)
             {
                 Debug.Log("IAP - purchase failed: " + error);
             }

@@ -59,7 +59,7 @@ public class SupersonicController : SingletonBehaviour<SupersonicController>
         {
             if (ResourcesData.intersitialsOrder.value.ToCharArray()[0] == 's')
             {
-                SingletonBehaviour<AdMobController>.Instance.ShowAd();
+                AdMobController.Instance.ShowAd();
             }
         }
         else if (interstitialReady)
@@ -124,7 +124,7 @@ public class SupersonicController : SingletonBehaviour<SupersonicController>
             Debug.Log("Supersonic: reward video watched");
         }
         rewardVideoWatched = true;
-        SingletonBehaviour<VideoAdsController>.Instance.CallVideoAddWatched();
+        VideoAdsController.Instance.CallVideoAddWatched();
     }
 
     void OnRewardVideoNoMoreOffers()
@@ -149,7 +149,7 @@ public class SupersonicController : SingletonBehaviour<SupersonicController>
         }
         else
         {
-            SingletonBehaviour<VideoAdsController>.Instance.CallVideoAdFailed();
+            VideoAdsController.Instance.CallVideoAdFailed();
         }
     }
 
@@ -160,7 +160,7 @@ public class SupersonicController : SingletonBehaviour<SupersonicController>
             Debug.Log("Supersonic: video show failed. " + error);
         }
         rewardVideoWatched = false;
-        SingletonBehaviour<VideoAdsController>.Instance.CallVideoAdFailed();
+        VideoAdsController.Instance.CallVideoAdFailed();
     }
 
     void OnInterstitialInitSuccess()
@@ -181,7 +181,7 @@ public class SupersonicController : SingletonBehaviour<SupersonicController>
         }
 
         interstitialsNotAvailable = true;
-        SingletonBehaviour<AdMobController>.Instance.PreloadInterstitial();
+        AdMobController.Instance.PreloadInterstitial();
     }
 
     void OnInterstitialLoaded()
@@ -199,7 +199,7 @@ public class SupersonicController : SingletonBehaviour<SupersonicController>
         {
             Debug.Log("Supersonic: Interstitial failed to load. " + error);
         }
-        SingletonBehaviour<AdMobController>.Instance.PreloadInterstitial();
+        AdMobController.Instance.PreloadInterstitial();
         interstitialReady = false;
     }
 

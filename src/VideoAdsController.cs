@@ -10,7 +10,7 @@ public class VideoAdsController : SingletonBehaviour<VideoAdsController>
 
     public static bool IsAnyVideoAvailable
     {
-        get { return SingletonBehaviour<SupersonicController>.Instance.videoReady; }
+        get { return SupersonicController.Instance.videoReady; }
     }
 
     public void CallVideoAddWatched()
