@@ -18,14 +18,14 @@ public class CashText : MonoBehaviour {
 	void Awake() {
 		// Only SCORES texts follow cash changes; others show the fixed amount.
 		if(type == ItemAmountType.SCORES) {
-			EventDispatcherMainMenu.Update += new EventDispatcherMainMenu.EventHandler(UpdateText);
+			EventDispatcherMainMenu.Update += UpdateText;
 		}
 		UpdateSelf();
 	}
 	
 	void OnDestroy() {
 		// The event is static and outlives this text, so a destroyed text leaves it.
-		EventDispatcherMainMenu.Update -= new EventDispatcherMainMenu.EventHandler(UpdateText);
+		EventDispatcherMainMenu.Update -= UpdateText;
 	}
 	
 	public void UpdateSelf() {

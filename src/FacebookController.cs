@@ -102,7 +102,7 @@ public class FacebookController : SingletonBehaviour<FacebookController>
 	public void ForceUpdateScoreWithLeaderboards()
 	{
 		shouldLoadLeaderBoardsUponScoreSubmission = true;
-		FB.API(string.Format("/me/scores"),HttpMethod.GET, ReciveScoreCallback);
+		FB.API("/me/scores",HttpMethod.GET, ReciveScoreCallback);
 	}
 
 

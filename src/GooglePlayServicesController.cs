@@ -52,7 +52,7 @@ public class GooglePlayServicesController : SingletonBehaviour<GooglePlayService
         // Only the backing field is set here, so reading the stored flag does not write it back to
         // PlayerPrefs.
         _dontAuthenticateOnStart = 
-            PlayerPrefs.GetInt("GPGDontAuthenticate", 0) == 0 ? false : true;
+            PlayerPrefs.GetInt("GPGDontAuthenticate", 0) != 0;
         
         // Handlers are attached before authenticate() is called, so an early result is still
         // caught.

@@ -122,8 +122,7 @@ public class PlayerItem : IBuyable, ISaveLoad, IComparable<PlayerItem>
     
     public int Load() 
     { 
-        int val = PlayerPrefs.GetInt(playerPreffsString, id_prefs_default);
-        return val;
+        return PlayerPrefs.GetInt(playerPreffsString, id_prefs_default);
     }
 
     // whatever, function from IComparable

@@ -18,7 +18,7 @@ public class RecountText : MonoBehaviour
 		UpdateText();
 		time = 0;
 		// Integer division: goal 7 gives speed 3.
-		speed = goal/(2);
+		speed = goal/2;
 	}
 	
 	void OnEnable()

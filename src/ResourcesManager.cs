@@ -100,8 +100,7 @@ public class ResourcesManager : ResourcesData
         }
         else
         {
-            var rawResult = MiniJSON.Json.Deserialize(www.text);
-            Dictionary<string, object> result = rawResult as Dictionary<string, object>;
+            Dictionary<string, object> result = MiniJSON.Json.Deserialize(www.text) as Dictionary<string, object>;
 
             if (result != null && result.ContainsKey("defaults"))
             {

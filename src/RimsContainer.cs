@@ -130,7 +130,7 @@ public class RimsContainer : SingletonBehaviour<RimsContainer>, IItemsContainer
 
     private void SaveWheelSize()
     {
-        PlayerPrefs.SetInt("car_wheelsize" + CurrentCar.carParametrs.id_prefsCopy.ToString(), (wheelId));
+        PlayerPrefs.SetInt("car_wheelsize" + CurrentCar.carParametrs.id_prefsCopy, wheelId);
     }
 
     static public bool AllRims
@@ -171,7 +171,7 @@ public class RimsContainer : SingletonBehaviour<RimsContainer>, IItemsContainer
         }
 
         //wheelMesh
-        wheelId = PlayerPrefs.GetInt("car_wheelsize" + CurrentCar.carParametrs.id_prefsCopy.ToString(), CurrentCar.carParametrs.default_wheel_size);
+        wheelId = PlayerPrefs.GetInt("car_wheelsize" + CurrentCar.carParametrs.id_prefsCopy, CurrentCar.carParametrs.default_wheel_size);
         // Keeps a saved or default size inside the WheelMesh list.
         wheelId = wheelId % WheelMesh.Count;
 

@@ -105,7 +105,7 @@ public class TextPrint : MenuObjectListener
     void Iter()
     {
         // Advances the filler index, wrapping within randomCharSet.
-        loop = (loop+=1) % randomCharSet.Length; 
+        loop = (loop+1) % randomCharSet.Length; 
 
         // Every character except the last gets two filler letters after it on the main mesh only;
         // they are stripped again before the next step.
@@ -114,7 +114,7 @@ public class TextPrint : MenuObjectListener
             text = text.Insert(text.Length, ""+StartText[progress]);
             text = text.Insert(text.Length, ""+randomCharSet[loop]);
 
-            loop = (loop+=1) % randomCharSet.Length; 
+            loop = (loop+1) % randomCharSet.Length; 
             text = text.Insert(text.Length, ""+randomCharSet[loop]);
             
             TextObject.text = text; 
@@ -156,7 +156,7 @@ public class TextPrint : MenuObjectListener
                 finished = true;
             }
 
-            time -= (0.04f) / (speed / 4);
+            time -= 0.04f / (speed / 4);
         }
     }
 

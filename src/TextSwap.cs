@@ -70,13 +70,13 @@ public class TextSwap : MenuObjectListener
 			
 				while(hole<0)
 				{
-					target = target.Insert(target.Length,""+" ");
+					target = target.Insert(target.Length," ");
 					hole+=1;
 				}
 			
 				while(hole>0)
 				{
-                    textMesh.text = textMesh.text.Insert(textMesh.text.Length, "" + " ");
+                    textMesh.text = textMesh.text.Insert(textMesh.text.Length, " ");
 					hole-=1;
 				}
 				
