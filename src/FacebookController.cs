@@ -117,16 +117,16 @@ public class FacebookController : SingletonBehaviour<FacebookController>
 
 		// Missing data in a successful response makes these casts throw.
 		var dict = Json.Deserialize(result.Text) as Dictionary<string, object>;
-		var array = (List<object>)dict["data"];
+		var entries = (List<object>)dict["data"];
 
-		if (array.Count > 0)
+		if (entries.Count > 0)
 		{
-			var dict1 = (Dictionary<string, object>)array[0];
+			var entry = (Dictionary<string, object>)entries[0];
 			
 			// A first entry without a score does nothing, so no leaderboard load happens.
-			if(dict1.ContainsKey("score"))
+			if(entry.ContainsKey("score"))
 			{
-				var score = (int) (long) dict1["score"];
+				var score = (int) (long) entry["score"];
 
 				// The higher local score is uploaded first. The flag makes the leaderboard load
 				// after it has been submitted.
@@ -223,22 +223,22 @@ public class FacebookController : SingletonBehaviour<FacebookController>
 		}
 
 		var dict = Json.Deserialize(result.Text) as Dictionary<string, object>;
-		var array = (List<object>)dict["data"];
+		var entries = (List<object>)dict["data"];
 
-		for(int i = 0; i < array.Count; i++)
+		for(int i = 0; i < entries.Count; i++)
 		{
-			var dict1 = (Dictionary<string, object>)array[i];
+			var entry = (Dictionary<string, object>)entries[i];
 			
-			var score = (int) (long) dict1["score"];
-			var dict2 = (Dictionary<string, object>)dict1["user"];
-			var id = (string) dict2["id"];
+			var score = (int) (long) entry["score"];
+			var user = (Dictionary<string, object>)entry["user"];
+			var id = (string) user["id"];
 
 			FacebookPlayer player = new FacebookPlayer();
 
 			// The local player goes into localPlayerStats, not the list.
 			player.isLocalPlayer = (FB.UserId.Equals(id));
 			player.score = score;
-			player.name = (string)dict2["name"];
+			player.name = (string)user["name"];
 			player.id = id;
 
 			if (player.isLocalPlayer)

@@ -205,11 +205,11 @@ public class GooglePlayServicesController : SingletonBehaviour<GooglePlayService
             Debug.Log("GPG loadeScore failed for " + leaderboardId + ": " + error);
     }
 
-    void OnLoadScoreSucceeded(List<GPGScore> score)
+    void OnLoadScoreSucceeded(List<GPGScore> scores)
     {
         // Only the highest score in the list is kept, and an empty list gives null, which is
         // skipped.
-        GPGScore max = score.OrderByDescending(i => i.value).FirstOrDefault();
+        GPGScore max = scores.OrderByDescending(i => i.value).FirstOrDefault();
         if(max != null)
         {
             string saveValue = string.Empty;

@@ -201,9 +201,9 @@ public class MoreGamesFunkyButton : MonoBehaviour
 				transform.localScale = Vector3.one * 1f;
 				
 				SlideShowObjects = MoreGamesObjects;
-				foreach(Transform T in NewGameObjects)
+				foreach(Transform slideObject in NewGameObjects)
 				{
-					T.gameObject.SetActive(false);
+					slideObject.gameObject.SetActive(false);
 				}
 				
 				ChangeAnimationState(0);
@@ -214,9 +214,9 @@ public class MoreGamesFunkyButton : MonoBehaviour
 				transform.localScale = Vector3.one * 1.2f;
 				
 				SlideShowObjects = NewGameObjects;
-				foreach(Transform T in MoreGamesObjects)
+				foreach(Transform slideObject in MoreGamesObjects)
 				{
-					T.gameObject.SetActive(false);
+					slideObject.gameObject.SetActive(false);
 				}
 				ChangeAnimationState(0);
 				RefreshTexture();
@@ -238,13 +238,13 @@ public class MoreGamesFunkyButton : MonoBehaviour
 		slide %= SlideShowObjects.Count;
 		if(slide!=current_slide)
 		{
-			int kk = 0;
-			foreach(Transform T in SlideShowObjects)
+			int index = 0;
+			foreach(Transform slideObject in SlideShowObjects)
 			{
 				
-				T.gameObject.SetActive(kk==slide);
+				slideObject.gameObject.SetActive(index==slide);
 				
-				kk+=1;
+				index+=1;
 			}
 			
 			

@@ -25,14 +25,14 @@ public class OldScoreMenu : MonoBehaviour {
 		Vector3 delta = seasonsTextMeshes[1].transform.localPosition - seasonsTextMeshes[0].transform.localPosition;
 		Vector3 current = seasonsTextMeshes[0].transform.localPosition;
 		
-		int kk = 0;
+		int index = 0;
 		
-		foreach(TextMesh T in seasonsTextMeshes)
+		foreach(TextMesh seasonText in seasonsTextMeshes)
 		{
-			T.text =  OldLeaderboards.TotalScoresForSeasons[kk].ToString();
-			T.transform.localPosition = current;
+			seasonText.text =  OldLeaderboards.TotalScoresForSeasons[index].ToString();
+			seasonText.transform.localPosition = current;
 			current += delta;
-			kk++;
+			index++;
 		}
 		
 		totalScore.text = OldLeaderboards.TotalScore.ToString();

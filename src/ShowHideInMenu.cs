@@ -36,14 +36,14 @@ public class ShowHideInMenu : MenuObjectListener
         // Flattens x to almost zero while keeping y and z, so Update grows it back horizontally.
         if (rescale) transform.localScale = 0.001f * Vector3.right * transform.localScale.x + Vector3.up * transform.localScale.y + Vector3.forward * transform.localScale.z;
 
-        foreach (GameObject _gFab in ObjectsToAnchor)
+        foreach (GameObject anchored in ObjectsToAnchor)
         {
             // Anchored objects are reparented under this element on every show.
-            Stuff.TransformUtilities.SetParentAndResetTransform(_gFab, this.gameObject, false);
+            Stuff.TransformUtilities.SetParentAndResetTransform(anchored, this.gameObject, false);
             if (showOnAnchor)
             {
-                _gFab.SetActive(true);
-                _gFab.transform.localScale = Vector3.one;
+                anchored.SetActive(true);
+                anchored.transform.localScale = Vector3.one;
             }
         }
     }
