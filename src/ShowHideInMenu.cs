@@ -60,7 +60,7 @@ public class ShowHideInMenu : MenuObjectListener
             float max = Mathf.Max(ab.x, ab.y);
             if (max != 0)
                 ab /= max;
-            // A slow pulse between 2% and 6% enlargement of the tiling.
+            // A slow pulse between 0% and 4% enlargement of the tiling.
             ab *= (1 + (1 + Mathf.Sin(Time.time * 3.15f * 0.25f)) * 0.02f); 
             renderer.material.SetTextureScale("_MainTex", ab);
         }
