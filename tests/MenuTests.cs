@@ -1,4 +1,4 @@
-// Jobs 1 to 3: the start and its menus, settings buttons, menu texts.
+// The start and its menus, settings buttons, menu texts.
 using UnityEngine;
 using Xunit;
 
